@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ArmoryItemSprite : MonoBehaviour {
+    public Sprite TempSprite;
+    public Image SlotImage;
+    public ItemType Type;
+    public Slot slot;
+
+    void Awake () {
+        SlotImage = GetComponent<Image>();
+        TempSprite = SlotImage.sprite;
+    }
+	
+	public void Onclick()
+    {
+        if (GameController.Instance.playerData.InventorySize < GameController.Instance.playerData.InventoryMaxSize && Type != ItemType.Bag){
+            var ddd = ItemsSetup.Instance.itemsDictionary[Type];
+
+            if (Type != ItemType.Fists){
+                SlotImage.sprite = TempSprite;
+                GameController.Instance.Slots.Remove(slot);
+                GameController.Instance.LootTheItem(Type);
+                GameController.Instance.playerData.ChangeMaxStats(
+                    -(ddd as ClothesStats).AddHealth, -(ddd as ClothesStats).AddEnergy, -(ddd as ClothesStats).AddWarm, -(ddd as ClothesStats).WarmCoaf,
+                    -(ddd as ClothesStats).DamageResistance, 0);
+				Type = ItemType.Fists;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CreatorMeshPlace : MonoBehaviour
+{
+	public Mesh[] meshes;
+	MeshFilter meshFilter;
+	MeshRenderer meshRenderer;
+}

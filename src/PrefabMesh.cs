@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PrefabMesh : MonoBehaviour
+{
+    public MeshFilter mesh;
+}
