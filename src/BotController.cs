@@ -198,7 +198,7 @@ public class BotController : MonoBehaviour {
 	}
 	
 	void Update(){	
-		if (GameController.Instance.playerData.gameState == GameStates.Game){
+		if (GameController.Instance.playerData.gameState == GameState.Game){
 		
 			if (botHealthBar != null){
 				barTimer -= Time.deltaTime;

@@ -26,12 +26,14 @@ public class DataLoader : MonoBehaviour
 			recipes = new CraftingRecipe[strLines.Length];
 			for (int i = 0; i < recipes.Length; i++) {
 				strLine = strLines[i].Split('\t');
+				recipes[i] = new CraftingRecipe();
 			}
 		}
 		else if (k==50){
 			for (int i = 0; i < strLines.Length; i++) {
 				strLine = strLines[i].Split('\t');
 				recipes[i].ingredients = new CraftingIngredient[(strLine.Length-1)/2];
+				for (int j = 0; j < recipes[i].ingredients.Length; j++) recipes[i].ingredients[j] = new CraftingIngredient();
 			}
 		}
 		else if (k==100){

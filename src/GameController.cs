@@ -848,7 +848,7 @@ public class GameController : MonoBehaviour
         }
         else {
             Time.timeScale = 1;
-            playerData.gameState = GameState.Play;
+            playerData.gameState = GameState.Game;
             ShowJOY();
         }
     }

@@ -184,9 +184,9 @@ public class WeaponController : MonoBehaviour
             GameController.Instance.UpdateBulletsAsMoney();
         }
 
-        if (weapons[currentWeaponId].bulletsInMag == 0)
+        if (weapons[i].bulletsInMag == 0)
         {
-            weapons[currentWeaponId].WeaponRechargeNow();
+            weapons[i].WeaponRechargeNow();
         }        
     }
     public void SetNumber(int i)

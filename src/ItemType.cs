@@ -1,0 +1,26 @@
+public enum ItemType
+{
+	Fists,
+	Bag,
+	Wood,
+	Stick,
+	Stone,
+	Flower,
+	Fiber,
+	Iron,
+	Bat,
+	Knife,
+	Pistol,
+	Rifle,
+	BTorch,
+	BFloor,
+	Boat,
+	Bullet,
+	Meat,
+	FriedMeat,
+	Fish,
+	Bow,
+	FishingPole,
+	Jacket,
+	Arrow
+}

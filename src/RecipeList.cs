@@ -1,0 +1,5 @@
+public enum RecipeList
+{
+	Normal,
+	Cook
+}

@@ -1,0 +1,9 @@
+public enum Slot
+{
+	head,
+	body,
+	hand,
+	lags,
+	steps,
+	bag
+}

@@ -1,0 +1,7 @@
+public enum WeaponType
+{
+	Gun,
+	Melee,
+	Bow,
+	FishingRod
+}

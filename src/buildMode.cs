@@ -1,0 +1,5 @@
+public enum buildMode
+{
+	Normal,
+	OnlyFloorCraft
+}

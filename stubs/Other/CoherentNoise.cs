@@ -1,0 +1,7 @@
+// Stand-in of the CoherentNoise library: DataLoader imports the namespace and uses nothing of it.
+namespace CoherentNoise
+{
+	internal static class Namespace
+	{
+	}
+}
