@@ -95,7 +95,7 @@ namespace UnityEngine
 		{
 			degrees %= 360;
 			if (degrees < 0) degrees += 360;
-			return degrees >= 359.9999f ? 0 : degrees;
+			return degrees >= 359.9999f ? 0 : degrees + 0f;
 		}
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
