@@ -31,9 +31,12 @@ public static class Commands
 				return string.Join("\n", Host.ScreenText());
 		}
 		// A button holds its target, so a tap may reach an object that is hidden, as a button's SetActive does.
-		GameObject go = GameObject.Find(words[0]) ?? Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => o.name == words[0]);
-		if (go == null) return "No object named " + words[0];
+		// Where several objects share the name (an inventory slot is named after its item), the first that has the member is meant.
+		GameObject[] named = Resources.FindObjectsOfTypeAll<GameObject>().Where(o => o.name == words[0]).OrderBy(o => !o.activeInHierarchy).ToArray();
+		if (named.Length == 0) return "No object named " + words[0];
 		if (words.Length < 2) return "Say a member of " + words[0];
+		GameObject go = named.FirstOrDefault(o => o.GetComponents<Component>().Prepend<Object>(o).Any(c => Methods(c.GetType(), words[1]).Any()
+			|| c.GetType().GetField(words[1], Members) != null || c.GetType().GetProperty(words[1], Members) != null)) ?? named[0];
 		string[] values = words.Skip(2).ToArray();
 		List<string> output = new List<string>();
 		bool found = false;

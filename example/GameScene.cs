@@ -259,7 +259,7 @@ public static class GameScene
 			Box(loot.gameObject, 1, 1, 1, true);
 		}
 
-		Animal("Wolf", 0, 1.5f, 30, BotAggressiveness.Aggressive, 50, 5, 25);
+		Animal("Wolf", 0, 1.5f, 30, BotAggressiveness.Aggressive, 50, 5, 15);
 		BotController deer = Animal("Deer", 30, 1.5f, 30, BotAggressiveness.Calm, 40, 3, 25);
 		RandomMaterial colours = deer.gameObject.AddComponent<RandomMaterial>();
 		colours.mats = new[] { Asset<Material>("DeerBrown"), Asset<Material>("DeerGrey") };

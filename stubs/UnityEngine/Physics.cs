@@ -88,7 +88,7 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
 
-		/// <summary>Hits on the boxes of enabled colliders of active objects, nearest first; a box holding the origin is passed over.</summary>
+		/// <summary>Hits on the boxes of enabled colliders of active objects, nearest first; a box holding the origin inside is passed over (a ray starting on a face hits it).</summary>
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			Vector3 dir = direction.normalized;
@@ -97,10 +97,15 @@ namespace UnityEngine
 			{
 				if (!collider.enabled || (layerMask & (1 << collider.gameObject.layer)) == 0) continue;
 				Bounds box = collider.WorldBounds();
-				if (box.Contains(origin) || !Enter(box, origin, dir, out float distance) || distance > maxDistance) continue;
+				if (Inside(box, origin) || !Enter(box, origin, dir, out float distance) || distance > maxDistance) continue;
 				hits.Add(new RaycastHit { point = origin + dir * distance, distance = distance, collider = collider });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
+		}
+
+		static bool Inside(Bounds box, Vector3 p)
+		{
+			return p.x > box.min.x && p.x < box.max.x && p.y > box.min.y && p.y < box.max.y && p.z > box.min.z && p.z < box.max.z;
 		}
 
 		static bool Enter(Bounds box, Vector3 origin, Vector3 dir, out float distance)
