@@ -103,8 +103,9 @@ public static class Commands
 		else if (type.IsEnum && Enum.GetNames(type).Contains(text)) value = Enum.Parse(type, text);
 		else if (type == typeof(Vector3))
 		{
-			float[] xyz = text.Split(',').Select(s => float.Parse(s, culture)).ToArray();
-			value = new Vector3(xyz[0], xyz[1], xyz[2]);
+			string[] xyz = text.Split(',');
+			float[] v = new float[3];
+			if (xyz.Length == 3 && xyz.Select((s, n) => float.TryParse(s, NumberStyles.Float, culture, out v[n])).All(ok => ok)) value = new Vector3(v[0], v[1], v[2]);
 		}
 		else if (typeof(Object).IsAssignableFrom(type) || type == typeof(Collision))
 		{

@@ -66,11 +66,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void LogException(Exception e)
+		static void LogException(Exception e)
 		{
-			string message = e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
-			Host.Errors.Add(message);
-			Debug.Log(message);
+			Debug.Log(e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
 		}
 
 		internal static void Wake(MonoBehaviour behaviour)
@@ -269,8 +267,6 @@ namespace UnityEngine
 	/// <summary>The host's side of the stand-in: scenes, the frame loop, key presses and what is on screen.</summary>
 	public static class Host
 	{
-		public static readonly List<string> Errors = new List<string>();
-
 		public static void RegisterScene(string name, Action build)
 		{
 			Engine.scenes[name] = build;
@@ -284,7 +280,6 @@ namespace UnityEngine
 			Engine.timeScale = 1;
 			Engine.keysPressed.Clear();
 			Engine.pendingScene = null;
-			Errors.Clear();
 			Engine.Load(name);
 		}
 

@@ -134,11 +134,9 @@ namespace UnityEngine
 		readonly HashSet<string> triggers = new HashSet<string>();
 
 		public void SetTrigger(string name) { triggers.Add(name); }
-		public bool GetTrigger(string name) { return triggers.Contains(name); }
 		public void SetFloat(string name, float value) { values[name] = value; }
 		public float GetFloat(string name) { return values.TryGetValue(name, out float value) ? value : 0; }
 		public void SetInteger(string name, int value) { values[name] = value; }
-		public int GetInteger(string name) { return (int)GetFloat(name); }
 	}
 
 	public class Animation : Behaviour
@@ -147,6 +145,5 @@ namespace UnityEngine
 
 		public void Play(string animation) { playing = animation; }
 		public void CrossFade(string animation) { playing = animation; }
-		public bool IsPlaying(string name) { return playing == name; }
 	}
 }
