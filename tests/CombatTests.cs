@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Analytics;
 using UnityEngine;
 using Xunit;
@@ -191,16 +189,12 @@ public class CombatTests : Play
 	[Fact]
 	public void LevelUp()
 	{
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		Run("GameController PlayerXPAdd 14");
+		string log = Logged("GameController PlayerXPAdd 14");
 		Assert.Equal(1, Game.playerLVL);
-		Run("GameController PlayerXPAdd 1");
-		Console.SetOut(console);
+		log += Logged("GameController PlayerXPAdd 1");
 		Assert.Equal(2, Game.playerLVL);
 		Assert.Equal(30, Game.playerXPtogetLVL);
-		Assert.Contains("Ad: an ad would show now", log.ToString());
+		Assert.Contains("Ad: an ad would show now", log);
 		Assert.Contains("GetXP GetXP=level2", Flurry.Instance.events);
 	}
 }

@@ -37,6 +37,17 @@ public abstract class Play
 
 	protected static string Run(string command) { return Commands.Run(command); }
 
+	/// <summary>Runs a command and returns the log it wrote.</summary>
+	protected static string Logged(string command)
+	{
+		StringWriter log = new StringWriter();
+		System.IO.TextWriter console = System.Console.Out;
+		System.Console.SetOut(log);
+		Run(command);
+		System.Console.SetOut(console);
+		return log.ToString();
+	}
+
 	protected static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
 	protected static GameController Game { get { return GameController.Instance; } }

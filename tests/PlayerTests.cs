@@ -5,12 +5,7 @@ public class PlayerTests : Play
 {
 	static int Ads(string command)
 	{
-		var log = new System.IO.StringWriter();
-		var was = System.Console.Out;
-		System.Console.SetOut(log);
-		Run(command);
-		System.Console.SetOut(was);
-		return log.ToString().Split("Ad: ").Length - 1;
+		return Logged(command).Split("Ad: ").Length - 1;
 	}
 
 	[Fact]
