@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -17,7 +18,8 @@ public static class Commands
 	/// <summary>Runs one command and returns what it prints.</summary>
 	public static string Run(string line)
 	{
-		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		// A name with spaces is typed in double quotes.
+		string[] words = Regex.Matches(line, "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToArray();
 		if (words.Length == 0) return "";
 		switch (words[0])
 		{
@@ -32,7 +34,9 @@ public static class Commands
 		}
 		// A button holds its target, so a tap may reach an object that is hidden, as a button's SetActive does.
 		// Where several objects share the name (an inventory slot is named after its item), the first that has the member is meant.
-		GameObject[] named = Resources.FindObjectsOfTypeAll<GameObject>().Where(o => o.name == words[0]).OrderBy(o => !o.activeInHierarchy).ToArray();
+		GameObject[] named = Named(words[0]).OrderBy(o => !o.activeInHierarchy).ToArray();
+		// A script's name reaches the object it is on.
+		if (named.Length == 0) named = Resources.FindObjectsOfTypeAll<GameObject>().Where(o => o.GetComponents<Component>().Any(c => c.GetType().Name == words[0])).ToArray();
 		if (named.Length == 0) return "No object named " + words[0];
 		if (words.Length < 2) return "Say a member of " + words[0];
 		GameObject go = named.FirstOrDefault(o => o.GetComponents<Component>().Prepend<Object>(o).Any(c => Methods(c.GetType(), words[1]).Any()
@@ -63,23 +67,39 @@ public static class Commands
 			if (field == null && property == null) continue;
 			found = true;
 			Type memberType = field?.FieldType ?? property.PropertyType;
+			object[] value = Convert(new[] { memberType }, values);
 			if (values.Length == 0)
 				output.Add(Show(field != null ? field.GetValue(component) : property.GetValue(component)));
+			else if (value == null)
+				output.Add(words[1] + " can't take " + string.Join(" ", values));
 			else if (field != null)
-				field.SetValue(component, Convert(new[] { memberType }, values)[0]);
+				field.SetValue(component, value[0]);
 			else
-				property.SetValue(component, Convert(new[] { memberType }, values)[0]);
+				property.SetValue(component, value[0]);
 		}
 		Host.EndOfFrame();
 		if (!found) return words[0] + " has no member " + words[1] + (values.Length > 0 ? " taking " + string.Join(" ", values) : "");
 		return string.Join("\n", output);
 	}
 
+	/// <summary>The objects a name reaches: a name alone, or led by the names of its parents (<c>BoxContents/Meat</c>).</summary>
+	static IEnumerable<GameObject> Named(string path)
+	{
+		string[] names = path.Split('/');
+		return Resources.FindObjectsOfTypeAll<GameObject>().Where(o =>
+		{
+			Transform at = o.transform;
+			for (int i = names.Length - 1; i >= 0; i--, at = at.parent)
+				if (at == null || at.name != names[i]) return false;
+			return true;
+		});
+	}
+
 	static IEnumerable<MethodInfo> Methods(Type type, string name)
 	{
 		for (; type != null; type = type.BaseType)
 			foreach (MethodInfo method in type.GetMethods(Members | BindingFlags.DeclaredOnly))
-				if (method.Name == name) yield return method;
+				if (method.Name == name && !method.ContainsGenericParameters) yield return method;
 	}
 
 	static object[] Convert(IEnumerable<Type> types, string[] values)
@@ -109,7 +129,7 @@ public static class Commands
 		}
 		else if (typeof(Object).IsAssignableFrom(type) || type == typeof(Collision))
 		{
-			GameObject other = GameObject.Find(text);
+			GameObject other = Named(text).FirstOrDefault(o => o.activeInHierarchy);
 			if (other == null) return false;
 			if (type == typeof(GameObject)) value = other;
 			else if (type == typeof(Collision)) value = other.GetComponent<Collider>() is Collider c ? new Collision(c) : null;
@@ -123,6 +143,9 @@ public static class Commands
 		if (value is IFormattable number) return number.ToString(null, CultureInfo.InvariantCulture);
 		if (value is Object obj) return obj == null ? "null" : obj.name;
 		if (value is IEnumerable items && !(value is string)) return string.Join(", ", items.Cast<object>().Select(Show));
+		// A serializable class shows its fields, as the inspector does.
+		if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && !(value is string))
+			return "{" + string.Join(", ", value.GetType().GetFields().Select(f => f.Name + ": " + (f.GetValue(value) is IEnumerable list && !(list is string) ? "[" + Show(list) + "]" : Show(f.GetValue(value))))) + "}";
 		return value == null ? "null" : value.ToString();
 	}
 }

@@ -171,7 +171,9 @@ public static class GameScene
 		slot.countText = Label("Count", slot.transform);
 		Mesh floorMesh = Asset<Mesh>("Floor");
 		GameObject campfire = Buildable("Campfire", prefabs, Asset<Mesh>("Campfire"));
-		Add<SetOff>("Fire", campfire.transform).setObject = Obj("Flames", campfire.transform);
+		SetOff fire = Add<SetOff>("Fire", campfire.transform);
+		fire.setObject = Obj("Flames", campfire.transform);
+		Box(fire.gameObject, 3, 2, 3, true);
 		GameObject floor = Buildable("FloorPiece", prefabs, floorMesh);
 		floor.transform.localScale = new Vector3(10, 0.5f, 10);
 		GameObject boat = Buildable("Boat", prefabs, Asset<Mesh>("Boat"));
@@ -280,8 +282,8 @@ public static class GameScene
 		Obj("Rope", rock.transform).SetActive(false);
 		TravelRope rope = Add<TravelRope>("TravelRope");
 		rope.upperLevel = 1;
-		rope.upperPosition = Obj("RopeTop", null, 20, 1, -21);
-		rope.lowerPosition = Obj("RopeBottom", null, 20, -30, -21);
+		rope.upperPosition = Obj("RopeTop", null, 20, 21, -21);
+		rope.lowerPosition = Obj("RopeBottom", null, 20, 1, -21);
 		MeteorTrigger meteor = Add<MeteorTrigger>("MeteorTrigger");
 		Box(meteor.gameObject, 4, 4, 4, true);
 		meteor.meteor = Obj("Meteor", null, -20, 50, -20);
@@ -411,6 +413,7 @@ public static class GameScene
 		details.CraftButton = Add<Image>("CraftButton", details.transform);
 		details.CraftButtonText = Label("CraftButtonText", details.CraftButton.transform);
 		details.AttText = Label("CraftWarning", details.transform, "The backpack is full");
+		details.AttText.enabled = false;
 		for (int i = 1; i <= 4; i++) Add<IngredientItem>("Ingredient" + i, details.transform).text = Label("Need", null);
 		foreach (IngredientItem row in details.GetComponentsInChildren<IngredientItem>()) row.text.transform.SetParent(row.transform, false);
 		GameObject map = Obj("Map", inventory.transform);

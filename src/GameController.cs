@@ -347,6 +347,7 @@ public class GameController : MonoBehaviour
         {
             isBuild = true;
             go = (GameObject)Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation);
+            creator.type = it;
             creator.UpdateObj2(go, ItemsSetup.Instance.itemsDictionary[it].buildMode);
         }
         else {

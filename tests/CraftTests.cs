@@ -22,6 +22,7 @@ public class CraftTests : Play
 		Run("GameController LootTheItem Knife");
 		Run("InventoryPanel SetActive true");
 		Assert.True(Shows("Name: Jacket"));
+		Assert.False(Shows("The backpack is full"));
 		Assert.False(Shows("Name: Fried meat"));
 		Assert.True(Shows("Ingredient1/Need: Wood 2/1"));
 		Assert.Equal(Color.white, Shade("Stick"));
@@ -65,17 +66,27 @@ public class CraftTests : Play
 	[Fact]
 	public void Cook()
 	{
-		Run("GameController canCook true");
-		Run("GameController Cook");
-		Assert.Equal(0, Held(ItemType.FriedMeat));
+		Run("GameController LootTheItem BTorch");
+		Run("GameController UseItem 12");
+		Run("Fire OnTriggerEnter FPSController");
 		Run("GameController LootTheItem Meat");
-		Run("GameController canCook false");
 		Run("GameController Cook");
 		Assert.Equal(1, Held(ItemType.Meat));
-		Run("GameController canCook true");
+		Run("wait 0.02");
+		Run("Creator CreateObj");
+		Run("Fire OnTriggerEnter FPSController");
+		Run("InventoryPanel SetActive true");
+		Run("CraftWindow changeReclist Cook");
+		Run("\"Fried meatRecipeItem(Clone)\" ItemClick");
+		Assert.True(Shows("CraftButtonText: Craft"));
+		Run("GameController Cook");
 		Run("GameController Cook");
 		Assert.Equal(0, Held(ItemType.Meat));
 		Assert.Equal(1, Held(ItemType.FriedMeat));
+		Run("GameController LootTheItem Meat");
+		Run("Campfire(Clone)/Fire OnTriggerExit FPSController");
+		Run("GameController Cook");
+		Assert.Equal(1, Held(ItemType.Meat));
 	}
 
 	static string Shown() { return Get<MeshRenderer>("Creator").material.name; }
@@ -106,12 +117,16 @@ public class CraftTests : Play
 		Run("Creator DeleteNonBuildOnject");
 		Run("GameController LootTheItem Boat");
 		Run("GameController UseItem 14");
+		Run("wait 0.04");
+		Assert.Equal("CantBuild", Shown());
+		Assert.False(Shows("BuildButton: Build"));
 		Run("Creator OnTriggerEnter Ground");
 		Run("wait 0.04");
 		Assert.Equal("CantBuild", Shown());
 		Run("Creator OnTriggerEnter Water");
 		Run("wait 0.02");
 		Assert.Equal("CanBuild", Shown());
+		Assert.True(Shows("BuildButton: Build"));
 		Run("BuildSaver SaveAllBuilds");
 		Start();
 		Assert.True(GameObject.Find("Campfire(Clone)").transform.position == new Vector3(0, 0.5f, 0));

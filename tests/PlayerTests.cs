@@ -88,25 +88,59 @@ public class PlayerTests : Play
 		Assert.Single(InventoryBackpack.Instance.itemsDictionary);
 	}
 
+	static int InBox(ItemType type)
+	{
+		return BoxPack.Instance.itemsDictionary.TryGetValue(type, out InventoryItem item) ? item.count : 0;
+	}
+
+	/// <summary>Opens the crate's box panel with a stone in the backpack.</summary>
+	static void OpenCrate()
+	{
+		CloseIntro();
+		Run("GameController LootTheItem Stone");
+		Run("FPSController OnTriggerEnter Crate");
+		Run("GameController LootTheItem");
+	}
+
 	[Fact]
 	public void Box()
 	{
-		CloseIntro();
-		Run("FPSController OnTriggerEnter Crate");
-		Run("GameController LootTheItem");
+		OpenCrate();
 		Assert.True(Shows("Meat/Count: 2"));
-		Assert.True(Shows("Fists/Count: 1"));
 		Assert.Equal(GameState.Pause, Stats.gameState);
-		Run("BoxContents RemoveItem Meat false");
+		Run("BoxContents/Meat ItemClick");
+		Run("BoxContents/Meat ItemClick");
+		Run("BoxBackpack/Stone ItemClick");
+		Assert.Equal(0, InBox(ItemType.Meat));
+		Assert.Equal(2, InventoryBackpackBox.Instance.itemsDictionary[ItemType.Meat].count);
+		Assert.False(InventoryBackpackBox.Instance.itemsDictionary.ContainsKey(ItemType.Stone));
+		Assert.Equal(5, BoxPack.Instance.CurrentSize);
 		Run("GameController poot2backpack");
 		Run("FPSController CloseInventory");
-		Assert.False(Shows("Meat/Count"));
 		Assert.Empty(BoxPack.Instance.itemsDictionary);
 		Assert.Empty(InventoryBackpackBox.Instance.itemsDictionary);
 		Assert.Equal(GameState.Game, Stats.gameState);
+		Assert.Equal(2, Held(ItemType.Meat));
+		Assert.Equal(0, Held(ItemType.Stone));
 		Run("GameController LootTheItem");
-		Assert.True(Shows("Meat/Count: 1"));
-		Assert.True(Shows("Bullet/Count: 3"));
+		Assert.Equal(0, InBox(ItemType.Meat));
+		Assert.Equal(1, InBox(ItemType.Stone));
+		Assert.Equal(3, InBox(ItemType.Bullet));
+	}
+
+	[Fact]
+	public void FullBoxAndFullBackpackKeepTheirItems()
+	{
+		OpenCrate();
+		Stats.InventoryMaxSize = Stats.InventorySize;
+		Run("BoxContents/Meat ItemClick");
+		Assert.Equal(2, InBox(ItemType.Meat));
+		Assert.Equal(0, Held(ItemType.Meat));
+		Assert.EndsWith("Can`t loot", Game.lootJournal.text.text);
+		BoxPack.Instance.MaxSize = BoxPack.Instance.CurrentSize;
+		Run("BoxBackpack/Stone ItemClick");
+		Assert.Equal(1, Held(ItemType.Stone));
+		Assert.Equal(0, InBox(ItemType.Stone));
 	}
 
 	[Fact]

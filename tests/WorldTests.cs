@@ -48,15 +48,16 @@ public class WorldTests : Play
 		Run("FPSController CloseInventory");
 		Run("TravelRope Travel true");
 		Run("wait 1");
-		Assert.InRange(Player.y, -29, 0);
+		Assert.InRange(Player.y, 2, 20);
 		Run("wait 9");
-		Assert.Equal(new Vector3(20, -30, -21), Player);
+		Assert.Equal(new Vector3(20, 1, -21), Player);
+		Assert.Equal(100, Stats.oxygenCurrent);
 		Assert.Equal(2, Stats.travelLevel);
 		Assert.Equal(2, PlayerPrefs.GetInt("TravelLevel"));
 		Assert.Equal(3.6f, Stats.WarmResistance, 3);
 		Run("TravelRope Travel false");
 		Run("wait 10");
-		Assert.Equal(new Vector3(20, 1, -21), Player);
+		Assert.Equal(new Vector3(20, 21, -21), Player);
 		Assert.Equal(1, PlayerPrefs.GetInt("TravelLevel"));
 		Assert.Equal(3f, Stats.WarmResistance, 3);
 	}
