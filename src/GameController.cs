@@ -545,6 +545,7 @@ public class GameController : MonoBehaviour
     public void poot2backpack(List<ItemType> type, List<int> count)
     {
         BoxPack.Instance.loot.whatToLoot = new List<CraftingIngredient>();
+        BoxPack.Instance.loot.CurrenSize = BoxPack.Instance.CurrentSize;
         for (int i = 0; i < type.Count; i++)
         {
             BoxPack.Instance.loot.whatToLoot.Add(new CraftingIngredient());

@@ -126,6 +126,7 @@ public class PlayerTests : Play
 		Assert.Equal(0, InBox(ItemType.Meat));
 		Assert.Equal(1, InBox(ItemType.Stone));
 		Assert.Equal(3, InBox(ItemType.Bullet));
+		Assert.Equal(5, BoxPack.Instance.CurrentSize);
 	}
 
 	[Fact]
