@@ -392,6 +392,8 @@ public static class GameScene
 		gc.ScreenLose = Label("LoseScreen", ui, "You died. Pay scores for a new life:").gameObject;
 		gc.textToNewLife = Label("NewLifePrice", gc.ScreenLose.transform);
 		gc.ScreenLose.SetActive(false);
+		gc.ScreenWin = Label("WinScreen", ui, "You win!").gameObject;
+		gc.ScreenWin.SetActive(false);
 
 		GameObject inventory = Obj("InventoryPanel", ui);
 		View<InventoryBackpack>("Backpack", inventory.transform, slot);

@@ -33,7 +33,7 @@ public class Arrow : MonoBehaviour {
     {
 		Transform cameraTransform = Camera.main.transform;
         RaycastHit[] hits = Physics.RaycastAll(cameraTransform.position, cameraTransform.forward, 500f);
-        RaycastHit hit = hits.FirstOrDefault(h => h.rigidbody == null || !h.rigidbody.CompareTag("Player"));
+        RaycastHit hit = hits.OrderBy(h => h.distance).FirstOrDefault(h => h.rigidbody == null || !h.rigidbody.CompareTag("Player"));
         if (hit.collider != null)
         {
             transform.parent.LookAt(hit.point);

@@ -353,7 +353,7 @@ public class BotController : MonoBehaviour {
                                         tq = transform.rotation;
                                         transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
                                         StartCoroutine(ParticleShoot());
-                                        if (Random.Range(0, 100) < ChanceToAttack * 0.8f * (CurrentDistance/DistanceToAttack) + ChanceToAttack*0.2f){
+                                        if (Random.Range(0, 100) < ChanceToAttack * 0.8f * (1 - CurrentDistance/DistanceToAttack) + ChanceToAttack*0.2f){
 											GameController.Instance.playerData.ChangeHealth(-Damage);
 									    }
                                     } else {
@@ -447,7 +447,7 @@ public class BotController : MonoBehaviour {
     }
 
 	void PlaySound(AudioClip clip){
-		if (hasSound){
+		if (hasSound && clip != null){
 			if (sound.clip == null || sound.clip.name != clip.name)
 				sound.clip = clip;
 			sound.Play();
@@ -546,7 +546,7 @@ public class BotController : MonoBehaviour {
 	private void OnTriggerExit(Collider col) {
 		if (col.tag != "Player" && HealthCurrent > 0) {
 			if (col.tag == "botBorder" && Type != BotType.Fish) {
-				uwtmr = 0;
+				uwtmr = Time.deltaTime;
 			}
 		}
 	}

@@ -226,6 +226,7 @@ public class Creator : MonoBehaviour
 		rend.mesh = null;
 		FindAllFloor ();
 		canbuild = false;
+		Destroy(gameObject.GetComponent<BoxCollider> ());
 	}
 	public void DeleteNonBuildOnject()
 	{
@@ -252,5 +253,6 @@ public class Creator : MonoBehaviour
 		rend.mesh = null;
 		FindAllFloor ();
 		canbuild = false;
+		Destroy(gameObject.GetComponent<BoxCollider> ());
 	}
 }

@@ -148,8 +148,6 @@ public class GameController : MonoBehaviour
         Flurry.Instance.BeginLogEvent("Timed-Event Level " + playerLVL.ToString());
         playerXPtogetLVL = (int)(playerLVL * Mathf.Sqrt(playerLVL)) * 15;
         playerXPtogetLVLprev = (int)((playerLVL - 1) * Mathf.Sqrt(playerLVL - 1)) * 15;
-        scores = PlayerPrefs.GetInt("scores", 0);
-        UpdateBulletsAsMoney();
 
         float dayt = (PlayerPrefs.HasKey("daytime")) ? PlayerPrefs.GetFloat("daytime") : GameObject.Find("DayNightSurvival").GetComponent<DayNightSurvival>().offsetDayInGrad;
         GameObject.Find("DayNightSurvival").GetComponent<DayNightSurvival>().stime = dayt;
@@ -175,6 +173,8 @@ public class GameController : MonoBehaviour
         {
             LoadItem(it);
         }
+        scores = PlayerPrefs.GetInt("scores", 0);
+        UpdateBulletsAsMoney();
 
         for(int i = 0;i < weaponController.weapons.Length; i++) {
             weaponController.weapons[i].Durability = PlayerPrefs.GetFloat("WeaponDurability" + i, weaponController.weapons[i].DurabilityMax);
@@ -279,7 +279,7 @@ public class GameController : MonoBehaviour
     private void LoadItem(ItemType it)
     {
         int counter = (PlayerPrefs.HasKey("item" + ((int)it).ToString())) ? PlayerPrefs.GetInt("item" + ((int)it).ToString()) : 0;
-        for (int i = 0; i < counter; i++)
+        for (int i = InventoryBackpack.Instance.itemsDictionary.ContainsKey(it) ? InventoryBackpack.Instance.itemsDictionary[it].count : 0; i < counter; i++)
         {
             LootTheItem(it);
         }
@@ -317,7 +317,7 @@ public class GameController : MonoBehaviour
         if (canCook && this.canCook)
         {
             LootTheItem(ItemType.FriedMeat);
-            ConsumeItem(ItemType.Meat);
+            if (canloot) { ConsumeItem(ItemType.Meat); }
             weaponController.CloseInventory();
             soundFry.Play();
         }
@@ -400,7 +400,7 @@ public class GameController : MonoBehaviour
 
     public void ProcessLoot(Collider other, bool isEnter) {
         
-        btnLoot.SetActive(isEnter);
+        btnLoot.SetActive(isEnter || lootsInRange.Count(l => l != null && l != other) > 0);
        
 
         if (isEnter)
@@ -460,7 +460,7 @@ public class GameController : MonoBehaviour
 
                     SetPause(false);
 
-                    if (!lootItem.IsWater)
+                    if (!lootItem.IsWater && canloot)
                     {
                         Destroy(lootItem.gameObject);
                     }

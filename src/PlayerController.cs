@@ -108,7 +108,7 @@ public class PlayerController : MonoBehaviour
         
         //Toggle the endgame buttons
       
-        GameController.Instance.ScreenLose.SetActive(true);
+        GameController.Instance.ScreenWin.SetActive(true);
         GameController.Instance.HideJOY();
         Time.timeScale = 0;
     }

@@ -10,7 +10,7 @@ public class PlayerData : MonoBehaviour {
     public bool isAttack;
     private float adstime = 0;
     private float lastAttack = 0;
-    private float attacktimer = 0;
+    private float attacktimer = 10;
     public UnderwaterCamera underwaterCamera;
     public Animator redEffectAnimator;
     public bool useEnergy = true;
@@ -342,7 +342,8 @@ public class PlayerData : MonoBehaviour {
     public void UpdateWater()
     {
         waterCurrent = Mathf.Clamp(waterCurrent, 0, waterMax);
-        barWater.SetCurrent((int)waterCurrent);
+        if (barWater != null)
+            barWater.SetCurrent((int)waterCurrent);
     }
     public void ChangeHealth(float amount)
     {
@@ -471,5 +472,9 @@ public class PlayerData : MonoBehaviour {
         InventoryMaxSize += AddSlot;
         resistanceRaw += _resistance;
         resistanceCurrent = Mathf.Clamp(resistanceRaw, 0, resistanceMax);
+        barHealth.SetMax((int)healthMax);
+        barEnergy.SetMax((int)energyMax);
+        if (useWarm)
+            barWarm.SetMax((int)warmmax);
     }
 }

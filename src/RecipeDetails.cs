@@ -165,13 +165,16 @@ public class RecipeDetails : MonoBehaviour
                     ret = true;
                 }
             }
-            for (int i = recipe.ingredients.Length; i < recipe.needItems.Length+recipe.ingredients.Length; i++)
+            if (ret == true)
             {
-                ret = false;
-                if (ingredients[i].isEnough)
+                for (int i = recipe.ingredients.Length; i < recipe.needItems.Length+recipe.ingredients.Length; i++)
                 {
-                    ret = true;
-                    break;
+                    ret = false;
+                    if (ingredients[i].isEnough)
+                    {
+                        ret = true;
+                        break;
+                    }
                 }
             }
             if (ret == true)

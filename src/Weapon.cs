@@ -144,7 +144,7 @@ public class Weapon : MonoBehaviour
     /// </summary>
     private IEnumerator FireAction()
     {
-        if (bulletsInMag > 0 && weaponType == WeaponType.Gun)
+        if (bulletsInMag > 0 && weaponType == WeaponType.Gun && !isBot)
         {
             // canFire is cleared before the first yield, so the per-frame Fire calls start nothing
             // while the delay runs.

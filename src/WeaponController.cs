@@ -181,7 +181,7 @@ public class WeaponController : MonoBehaviour
         //if bullets-money is on
         else if (GameController.Instance.bulletsAsMoney)
         {
-            GameController.Instance.UpdateBulletsAsMoney();
+            GameController.Instance.UpdateBulletsAsMoney(weapons[i]);
         }
 
         if (weapons[i].bulletsInMag == 0)

@@ -47,6 +47,7 @@ public class WeaponsStrenght : MonoBehaviour {
             {
                 flag = true;
                 t = 1f;
+                itcurrent = GameController.Instance.weaponController.currentWeaponType;
             }
         }
     }
@@ -73,7 +74,7 @@ public class WeaponsStrenght : MonoBehaviour {
     /// </summary>
     void BreakWeapon(ItemType it)
     {
-        GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].Durability = GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].DurabilityMax;
+        GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.GetNumber(it)].Durability = GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.GetNumber(it)].DurabilityMax;
         GameController.Instance.Equip(ItemType.Fists);
         GameController.Instance.ConsumeItem(it);
         flag = false;
@@ -86,7 +87,7 @@ public class WeaponsStrenght : MonoBehaviour {
             // t counts down in seconds; the break happens on the first frame t drops below zero.
             t -= Time.deltaTime;
             if(t<0f)
-            BreakWeapon(GameController.Instance.weaponController.currentWeaponType);
+            BreakWeapon(itcurrent);
         }
     }
 }

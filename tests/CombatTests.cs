@@ -60,6 +60,13 @@ public class CombatTests : Play
 		Run("wait 1.1");
 		Assert.Equal(ItemType.Fists, Game.weaponController.currentWeaponType);
 		Assert.Equal(0, Held(ItemType.Knife));
+		Arm("Knife");
+		Run("WeaponKnife Durability 1");
+		Fire("Wolf");
+		Arm("Pistol");
+		Run("wait 1.1");
+		Assert.Equal(0, Held(ItemType.Knife));
+		Assert.Equal(1, Held(ItemType.Pistol));
 	}
 
 	[Fact]
@@ -157,6 +164,8 @@ public class CombatTests : Play
 		Run("Fish position 0,5,65");
 		Run("Deer GetHit 5");
 		Run("Rabbit GetHit 1");
+		Bot("Rabbit").SoundGetHit = null;
+		Assert.DoesNotContain("Exception", Run("Rabbit GetHit 1"));
 		Run("wait 0.02");
 		Assert.True(Bot("Fish").transform.position.y <= 0);
 		Assert.Equal(BotAggressiveness.Aggressive, Bot("Deer").BehaviourType);
@@ -182,8 +191,10 @@ public class CombatTests : Play
 		Run("wait 2");
 		Assert.Equal(100, Stats.healthCurrent);
 		Run("Tree position 50,2,50");
+		Run("Bandit ChanceToAttack 100");
 		Run("wait 6");
-		Assert.True(Stats.healthCurrent < 100);
+		// By now the bandit stands next to the player, where nearly every shot hits.
+		Assert.True(Stats.healthCurrent <= 70);
 	}
 
 	[Fact]

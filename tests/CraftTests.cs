@@ -57,6 +57,10 @@ public class CraftTests : Play
 		Assert.Equal(0, Held(ItemType.Boat) + Held(ItemType.Bow) + Held(ItemType.Knife));
 		Assert.Equal(5, Held(ItemType.Wood));
 		Assert.Equal(2, Held(ItemType.Stick));
+		Run("GameController LootTheItem Knife");
+		Run("GameController InventoryMaxSize " + Stats.InventorySize);
+		Run("BowRecipeItem(Clone) ItemClick");
+		Assert.True(Shows("The backpack is full"));
 		Run("CraftWindow changeReclist Cook");
 		Run("CraftDetails Craft");
 		Assert.True(Shows("CraftButtonText: Need Campfire"));
@@ -117,6 +121,7 @@ public class CraftTests : Play
 		Run("Creator DeleteNonBuildOnject");
 		Run("GameController LootTheItem Boat");
 		Run("GameController UseItem 14");
+		Assert.Single(Object.FindObjectsOfType(typeof(BoxCollider)), c => ((BoxCollider)c).gameObject.name == "Creator");
 		Run("wait 0.04");
 		Assert.Equal("CantBuild", Shown());
 		Assert.False(Shows("BuildButton: Build"));

@@ -48,6 +48,7 @@ public class NewGameTests : Play
 	{
 		CloseIntro();
 		Run("Saver timeToSave 1");
+		Run("GameController LootTheItem Bullet 2");
 		Run("GameController scores 777");
 		Run("GameController playerXP 40");
 		Run("GameController playerLVL 3");

@@ -12,6 +12,7 @@ public class PlayerTests : Play
 	public void SurvivalStats()
 	{
 		CloseIntro();
+		Stats.barWater = null;
 		Run("GameController energyCurrent 50");
 		Run("FPSController position 190,1,190");
 		Assert.Equal(1, Ads("wait 181"));
@@ -54,6 +55,9 @@ public class PlayerTests : Play
 		Assert.Equal(100, Game.scores);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Game.joystickImage.enabled);
+		Run("PlayerController Win");
+		Assert.True(Shows("You win!"));
+		Assert.False(Shows("You died"));
 	}
 
 	[Fact]
@@ -86,6 +90,7 @@ public class PlayerTests : Play
 		Assert.True(Shows("Can`t loot"));
 		Assert.Equal(0, Held(ItemType.Wood));
 		Assert.Single(InventoryBackpack.Instance.itemsDictionary);
+		Assert.NotNull(GameObject.Find("LootPile"));
 	}
 
 	static int InBox(ItemType type)
