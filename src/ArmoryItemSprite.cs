@@ -16,15 +16,15 @@ public class ArmoryItemSprite : MonoBehaviour {
 	public void Onclick()
     {
         if (GameController.Instance.playerData.InventorySize < GameController.Instance.playerData.InventoryMaxSize && Type != ItemType.Bag){
-            var ddd = ItemsSetup.Instance.itemsDictionary[Type];
+            ClothesStats clothes = ItemsSetup.Instance.itemsDictionary[Type] as ClothesStats;
 
             if (Type != ItemType.Fists){
                 SlotImage.sprite = TempSprite;
                 GameController.Instance.Slots.Remove(slot);
                 GameController.Instance.LootTheItem(Type);
                 GameController.Instance.playerData.ChangeMaxStats(
-                    -(ddd as ClothesStats).AddHealth, -(ddd as ClothesStats).AddEnergy, -(ddd as ClothesStats).AddWarm, -(ddd as ClothesStats).WarmCoaf,
-                    -(ddd as ClothesStats).DamageResistance, 0);
+                    -clothes.AddHealth, -clothes.AddEnergy, -clothes.AddWarm, -clothes.WarmCoaf,
+                    -clothes.DamageResistance, 0);
 				Type = ItemType.Fists;
             }
         }

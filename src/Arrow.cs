@@ -58,9 +58,8 @@ public class Arrow : MonoBehaviour {
                 {
                     int dmg = Random.Range(damage/2, damage);
                     bot.GetHit(dmg);
-                    BotController go = other.gameObject.GetComponent<BotController>();
-                    if (go != null && go.gameObject != null)
-                        transform.parent = go.gameObject.transform;
+                    if (bot.gameObject != null)
+                        transform.parent = bot.gameObject.transform;
                     else
                         transform.parent = other.transform;
                 }

@@ -136,7 +136,7 @@ public class BotController : MonoBehaviour {
 	
 	void OnEnable(){
 		// on spawn
-		State = (BotState)BotState.Walk;
+		State = BotState.Walk;
 		if (WithAnimation) {
 			if (IsAnimation){
 				animation.CrossFade("walk");
@@ -156,14 +156,14 @@ public class BotController : MonoBehaviour {
 					animation.CrossFade("idle");
 				} else {
 					animator.SetInteger("State", (int)State);
-					animator.SetFloat("Speed", (float)(0.0));
+					animator.SetFloat("Speed", 0f);
 				}
 			} else if (State == BotState.Walk) {
 				if (IsAnimation) {
 					animation.CrossFade("walk");
 				} else {
 					animator.SetInteger("State", (int)State);
-					animator.SetFloat("Speed", (float)(0.5));
+					animator.SetFloat("Speed", 0.5f);
 				}
 				turnSpeed = Random.Range(-45f, 45f);
 			} else if (State == BotState.Run) {
@@ -171,7 +171,7 @@ public class BotController : MonoBehaviour {
 					animation.CrossFade("run");
 				} else {
 					animator.SetInteger("State", (int)State);
-					animator.SetFloat("Speed", (float)(1.0));
+					animator.SetFloat("Speed", 1f);
 				}
 				turnSpeed = Random.Range(-65f, 65f);
 			} else if (State == BotState.Attack) {
@@ -179,14 +179,14 @@ public class BotController : MonoBehaviour {
 					animation.Play("attack");
 				} else {
 					animator.SetInteger("State", (int)State);
-					animator.SetFloat("Speed", (float)(0));
+					animator.SetFloat("Speed", 0f);
 				}
 			} else if (State == BotState.Death) {
 				if (IsAnimation) {
 					animation.CrossFade("death");
 				} else {
 					animator.SetInteger("State", (int)State);
-					animator.SetFloat("Speed", (float)(0));
+					animator.SetFloat("Speed", 0f);
 				}
 			}
 		} else {
@@ -490,7 +490,7 @@ public class BotController : MonoBehaviour {
 		if (AddForceWhenBotDie){
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
 			GetComponent<Rigidbody>().AddForce(0, 100f, 0);
-			GetComponent<Rigidbody>().AddTorque(200f * 1, 100f * 1, 375f * 1);
+			GetComponent<Rigidbody>().AddTorque(200f, 100f, 375f);
 		}
 		
 		if (WithAnimation) {

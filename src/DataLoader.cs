@@ -39,14 +39,14 @@ public class DataLoader : MonoBehaviour
 		else if (k==100){
 			for (int i = 0; i < strLines.Length; i++) {
 				strLine = strLines[i].Split('\t');
-				recipes[i].result=(ItemType)(int)Enum.Parse(typeof(ItemType), strLine[0]);
+				recipes[i].result=(ItemType)Enum.Parse(typeof(ItemType), strLine[0]);
 			}
 		}
 		else if (k==200){
 			for (int i = 0; i < strLines.Length; i++) {
 				strLine = strLines[i].Split('\t');
 				for (int j = 0; j < (strLine.Length-1)/2; j++) {
-					recipes[i].ingredients[j].type=(ItemType)(int)Enum.Parse(typeof(ItemType), strLine[j*2+1]);
+					recipes[i].ingredients[j].type=(ItemType)Enum.Parse(typeof(ItemType), strLine[j*2+1]);
 					recipes[i].ingredients[j].count=int.Parse(strLine[j*2+2]);
 				}
 			}

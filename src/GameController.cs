@@ -346,7 +346,7 @@ public class GameController : MonoBehaviour
         if (go != null)
         {
             isBuild = true;
-            go = (GameObject)Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation);
+            go = Instantiate(go, hitInfo.point + playerController.transform.forward, go.transform.rotation);
             creator.type = it;
             creator.UpdateObj2(go, ItemsSetup.Instance.itemsDictionary[it].buildMode);
         }

@@ -54,7 +54,7 @@ public class RecipesWindow : MonoBehaviour
                 
                 if (rcp.recList == GameController.Instance.playerData.recList)
                 {
-                    GameObject go = (Instantiate(recipeItemPrefab) as GameObject);
+                    GameObject go = Instantiate(recipeItemPrefab);
                     RecipeItem item = go.GetComponent<RecipeItem>();
                     item.craftingRecipe = rcp;
                     item.transform.SetParent(recipesGridTrf, false);
@@ -82,7 +82,7 @@ public class RecipesWindow : MonoBehaviour
             {
                 if (rcp.recList.ToString() == recipetype)
                 {
-                    GameObject go = (Instantiate(recipeItemPrefab) as GameObject);
+                    GameObject go = Instantiate(recipeItemPrefab);
                     RecipeItem item = go.GetComponent<RecipeItem>();
                     item.craftingRecipe = rcp;
                     item.transform.SetParent(recipesGridTrf, false);
@@ -126,7 +126,6 @@ public class RecipesWindow : MonoBehaviour
                 }
             }
             var colors = item.button.colors;
-            Sprite sprt = item.GetComponent<Image>().sprite;
             colors.normalColor = active ? activeColor : inactiveColor;
             colors.highlightedColor = colors.normalColor;
             item.button.colors = colors;

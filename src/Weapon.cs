@@ -228,7 +228,7 @@ public class Weapon : MonoBehaviour
                 {
                     animator.SetTrigger("Attack");
                     // The release pose is animationType + 1; the draw pose is animationType.
-                    animator.SetFloat("Pose", (float)(int)animationType + 1);
+                    animator.SetFloat("Pose", (float)animationType + 1);
                 }
                 bulletsInMag--;
                 if (GameController.Instance.bulletsAsMoney)
@@ -267,7 +267,7 @@ public class Weapon : MonoBehaviour
                 if (animator != null)
                 {
                     animator.SetTrigger("Attack");
-                    animator.SetFloat("Pose", (float)(int)animationType);
+                    animator.SetFloat("Pose", (float)animationType);
                 }
 
                 bowPullTimer = bowPullTime;
@@ -294,7 +294,7 @@ public class Weapon : MonoBehaviour
                 if (animator != null)
                 {
                     animator.SetTrigger("Attack");
-                    animator.SetFloat("Pose", (float)(int)animationType + 1);
+                    animator.SetFloat("Pose", (float)animationType + 1);
                 }
 
                 canFire = true;
@@ -311,7 +311,7 @@ public class Weapon : MonoBehaviour
 				if (animator != null)
 				{
 					animator.SetTrigger("Attack");
-                    animator.SetFloat("Pose", (float)(int)animationType);
+                    animator.SetFloat("Pose", (float)animationType);
 				}
 
 				bowPullTimer = bowPullTime;
@@ -515,7 +515,7 @@ public class Weapon : MonoBehaviour
             if (weaponType != WeaponType.Gun)
             {
                 animator.SetTrigger("Attack");
-                animator.SetFloat("Pose", (float)(int)animationType);
+                animator.SetFloat("Pose", (float)animationType);
             }
         }
         if (weaponType == WeaponType.Gun)
@@ -529,7 +529,6 @@ public class Weapon : MonoBehaviour
             float rand_Value_Y = Random.Range(-1f, 1f) * OFFSET;
             float rand_Value_Z = Random.Range(-1f, 1f) * OFFSET;
             ray.direction += new Vector3(rand_Value_X, rand_Value_Y);
-            Vector3 valueOFFFSET=new Vector3(rand_Value_X, rand_Value_Y,rand_Value_Z);
             RaycastHit hit;
             // attackDistance caps range. Bots only damage objects tagged Player, and players only
             // damage objects tagged Animal. Damage falls between half and full, e.g. 10–20 for

@@ -118,7 +118,7 @@ public class WeaponController : MonoBehaviour
         {
             ItemStats it = ItemsSetup.Instance.itemsDictionary[type];
             // Only guns and bows use ammunition and show weapon stats.
-            if (weapons[i].weaponType.ToString() == "Gun" || weapons[i].weaponType.ToString() == "Bow")
+            if (weapons[i].weaponType == WeaponType.Gun || weapons[i].weaponType == WeaponType.Bow)
             {
                 //all ViewStats Enable
                 SetBullet(it.bullettype, i);
@@ -142,7 +142,7 @@ public class WeaponController : MonoBehaviour
     {
         for (int i = 0; i < weapons.Count(); i++)
         {
-            if (weapons[i].weaponType.ToString() == "Gun" || weapons[i].weaponType.ToString() == "Bow")
+            if (weapons[i].weaponType == WeaponType.Gun || weapons[i].weaponType == WeaponType.Bow)
             {
                 ItemStats it = ItemsSetup.Instance.itemsDictionary[weapons[i].itemType];
                 SetBullet(it.bullettype, i);

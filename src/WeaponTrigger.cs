@@ -21,7 +21,7 @@ public class WeaponTrigger : MonoBehaviour {
             if (bc != null)
             {
                 // Damage is random between half and full weapon damage.
-                float dmg = UnityEngine.Random.Range(weaponController.weapons[weaponController.currentWeaponId].damage / 2, weaponController.weapons[weaponController.currentWeaponId].damage);
+                float dmg = Random.Range(weaponController.weapons[weaponController.currentWeaponId].damage / 2, weaponController.weapons[weaponController.currentWeaponId].damage);
                 bc.GetHit(dmg);
             }
 			weaponController.meleeTrigger.enabled = false;

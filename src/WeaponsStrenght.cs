@@ -12,10 +12,7 @@ public class WeaponsStrenght : MonoBehaviour {
         get
         {
             if (_instance == null)
-            {
-                if (_instance == null)
-                    _instance = GameObject.FindObjectOfType<WeaponsStrenght>();
-            }
+                _instance = GameObject.FindObjectOfType<WeaponsStrenght>();
             return _instance;
         }
     }
