@@ -11,7 +11,7 @@ public class Arrow : MonoBehaviour {
 	public float destroyTimer = 10f;
 	public bool hasHit;
 	public Vector3 targetPosition;
-    private float tdestr = 0.3f;
+    private float hitDelay = 0.3f;
 
     private void Awake(){
 		coll = GetComponent<Collider>();
@@ -21,7 +21,7 @@ public class Arrow : MonoBehaviour {
     }
 
     private void Update(){
-        tdestr -= Time.deltaTime;
+        hitDelay -= Time.deltaTime;
         if (hasHit){
 			destroyTimer -= Time.deltaTime;
 			if (destroyTimer <= 0)
@@ -49,7 +49,7 @@ public class Arrow : MonoBehaviour {
 	
 	public void OnCollisionEnter(Collision other)
     {
-        if (tdestr < 0)
+        if (hitDelay < 0)
         {
             if (other.gameObject.tag == "Animal")
             {

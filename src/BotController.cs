@@ -74,30 +74,30 @@ public class BotController : MonoBehaviour {
 	private float turnSpeed ;
 	private float attackTimer = 0;
 
-	private float wtmr = 0;
-	private float tmr = 0;
+	private float waitTimer = 0;
+	private float stateTimer = 0;
 
-	private float uwtmr = 0;
+	private float borderTimer = 0;
 	private float lastSeenPlayer = 0;
 
 	private bool canAttack = true;
 
 	private BotHealthBar botHealthBar;
-	private Transform pltr;
-	private Quaternion tq;
+	private Transform playerTransform;
+	private Quaternion lookRotation;
 	private AudioSource sound;
 	private Animator animator;
 	private Animation animation;
 	private Rigidbody rb;
-	private Vector3 v0;
+	private Vector3 startPosition;
 	public BotSpawnPoint parentpoint;
 
 	private float barTimer = 0;
 
 	void Awake () {
 		HealthCurrent = HealthMax;
-		pltr = GameController.Instance.pltr;
-		tq = transform.rotation;
+		playerTransform = GameController.Instance.pltr;
+		lookRotation = transform.rotation;
 				
 		sound = GetComponent<AudioSource>();
 		if (SoundAttack != null && SoundDeath != null && SoundGetHit != null)
@@ -125,13 +125,13 @@ public class BotController : MonoBehaviour {
 			AttackingPlace = gameObject;
 		}
 		rb = GetComponent<Rigidbody>();
-		v0 = transform.position;
+		startPosition = transform.position;
 
 		botHealthBar = gameObject.GetComponentInChildren<BotHealthBar>();
 	}
 
 	private void Start(){
-		pltr = GameController.Instance.pltr;
+		playerTransform = GameController.Instance.pltr;
 	}
 	
 	void OnEnable(){
@@ -148,8 +148,8 @@ public class BotController : MonoBehaviour {
 		runSpeed = MoveSpeed / 2.0f;
 	}
 		
-	void ChangeState(BotState a){
-		State = a;
+	void ChangeState(BotState state){
+		State = state;
 		if (WithAnimation) {
 			if (State == BotState.Idle) {
 				if (IsAnimation) {
@@ -224,12 +224,12 @@ public class BotController : MonoBehaviour {
 			}
 
             if (HealthCurrent > 0) {
-				if (uwtmr > 0)
-					uwtmr += Time.deltaTime;
+				if (borderTimer > 0)
+					borderTimer += Time.deltaTime;
 				else
-					uwtmr = 0;
+					borderTimer = 0;
 				
-				if (uwtmr > 3){
+				if (borderTimer > 3){
                     if (BotSpawnPoint.allBots != null && BotSpawnPoint.allBots.Contains(gameObject)) {
                         BotSpawnPoint.allBots.Remove(gameObject);
                     }
@@ -262,17 +262,17 @@ public class BotController : MonoBehaviour {
 					transform.rotation = Quaternion.Euler(new Vector3(0, transform.rotation.eulerAngles.y, 0));
 				}
 
-				if (wtmr > 0) { 
-					wtmr -= Time.deltaTime;
+				if (waitTimer > 0) { 
+					waitTimer -= Time.deltaTime;
 				} else { 
-					wtmr = 0;
+					waitTimer = 0;
                 }
 				
-				if (wtmr == 0) {
-                    tmr += Time.deltaTime;
-                    if (tmr > 2)
+				if (waitTimer == 0) {
+                    stateTimer += Time.deltaTime;
+                    if (stateTimer > 2)
                     {
-						tmr = 0;
+						stateTimer = 0;
 										
 						int k = Random.Range(0, 10);
 						if (k == 1) {
@@ -295,13 +295,13 @@ public class BotController : MonoBehaviour {
 							runSpeed = MoveSpeed;
 
 							if (Type == BotType.Fish) {
-								if ((Mathf.Abs(transform.position.x - pltr.position.x) + Mathf.Abs(transform.position.z - pltr.position.z)) > 5){
+								if ((Mathf.Abs(transform.position.x - playerTransform.position.x) + Mathf.Abs(transform.position.z - playerTransform.position.z)) > 5){
 									transform.rotation = Quaternion.LookRotation(GameController.Instance.pltr.position - transform.position, Vector3.up); // смотрим на игрока
 									turnSpeed = 0;
 								}
 
-								if (Mathf.Abs(transform.position.y - pltr.position.y) > 1){
-									if (transform.position.y > pltr.position.y) rb.AddForce(new Vector3(0f, -5f * Time.deltaTime, 0f));
+								if (Mathf.Abs(transform.position.y - playerTransform.position.y) > 1){
+									if (transform.position.y > playerTransform.position.y) rb.AddForce(new Vector3(0f, -5f * Time.deltaTime, 0f));
 									else rb.AddForce(new Vector3(0f, 5f * Time.deltaTime, 0f));
 								} else {
 									if (CurrentDistance > DistanceToAttack * 2f) {
@@ -311,8 +311,8 @@ public class BotController : MonoBehaviour {
 							} else {
 								transform.rotation = Quaternion.LookRotation(GameController.Instance.pltr.position - transform.position, Vector3.up); // смотрим на игрока
 							}
-							tq = transform.rotation;
-							transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+							lookRotation = transform.rotation;
+							transform.rotation = Quaternion.Euler(new Vector3(0, lookRotation.eulerAngles.y, 0));
 							
 							if (attackTimer > 0)
 								attackTimer -= Time.deltaTime;
@@ -326,10 +326,10 @@ public class BotController : MonoBehaviour {
                                     if (canShoot) {
                                         if (lastSeenPlayer < 0)
                                         {
-                                            wtmr = 2;
+                                            waitTimer = 2;
                                             turnSpeed = 0f;
-                                            tq = transform.rotation;
-                                            transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+                                            lookRotation = transform.rotation;
+                                            transform.rotation = Quaternion.Euler(new Vector3(0, lookRotation.eulerAngles.y, 0));
                                             State = BotState.Run;
                                         }
                                         else
@@ -348,10 +348,10 @@ public class BotController : MonoBehaviour {
 									canAttack = false;
 									attackTimer = AttackTime;
 									if (canShoot) {
-                                        transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+                                        transform.rotation = Quaternion.Euler(new Vector3(0, lookRotation.eulerAngles.y, 0));
                                         transform.rotation = Quaternion.LookRotation(GameController.Instance.pltr.position - transform.position, Vector3.up); // смотрим на игрока
-                                        tq = transform.rotation;
-                                        transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+                                        lookRotation = transform.rotation;
+                                        transform.rotation = Quaternion.Euler(new Vector3(0, lookRotation.eulerAngles.y, 0));
                                         StartCoroutine(ParticleShoot());
                                         if (Random.Range(0, 100) < ChanceToAttack * 0.8f * (1 - CurrentDistance/DistanceToAttack) + ChanceToAttack*0.2f){
 											GameController.Instance.playerData.ChangeHealth(-Damage);
@@ -378,10 +378,10 @@ public class BotController : MonoBehaviour {
 							}
 						} else if (CurrentDistance < DistanceToFollow && BehaviourType == BotAggressiveness.Calm) {
 							// смотрим на игрока
-							transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+							transform.rotation = Quaternion.Euler(new Vector3(0, lookRotation.eulerAngles.y, 0));
 							transform.rotation = Quaternion.LookRotation(GameController.Instance.pltr.position - transform.position, Vector3.up); // смотрим на игрока
-							tq = transform.rotation;
-							transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+							lookRotation = transform.rotation;
+							transform.rotation = Quaternion.Euler(new Vector3(0, lookRotation.eulerAngles.y, 0));
 							runSpeed = MoveSpeed;
 						} else {
 							runSpeed = MoveSpeed;
@@ -414,13 +414,13 @@ public class BotController : MonoBehaviour {
 	
 	virtual protected bool CanAttack(){
 		if (canShoot) {
-            Vector3 ppos = GameController.Instance.pltr.position - transform.position;
-            Ray ray = new Ray(transform.position + Vector3.up, ppos);
-            Debug.DrawRay(ray.origin, ray.direction, Color.white, ppos.sqrMagnitude);
+            Vector3 toPlayer = GameController.Instance.pltr.position - transform.position;
+            Ray ray = new Ray(transform.position + Vector3.up, toPlayer);
+            Debug.DrawRay(ray.origin, ray.direction, Color.white, toPlayer.sqrMagnitude);
             RaycastHit hitObj;
-            if (Physics.Raycast(ray, out hitObj, ppos.sqrMagnitude, shootLayerMask)) {
-                GameObject thisOBJ = hitObj.collider.gameObject;
-                if (thisOBJ.CompareTag("Player")) {
+            if (Physics.Raycast(ray, out hitObj, toPlayer.sqrMagnitude, shootLayerMask)) {
+                GameObject hitObject = hitObj.collider.gameObject;
+                if (hitObject.CompareTag("Player")) {
                     // атака на игрока
                     Debug.Log("raycasted");
                     return true;
@@ -529,16 +529,16 @@ public class BotController : MonoBehaviour {
     private void OnTriggerEnter(Collider col){
 		if (col.tag != "Player" && HealthCurrent > 0) {
             if (col.gameObject.layer == LayerMask.NameToLayer("Water") && Type != BotType.Fish){
-				wtmr = 5;
+				waitTimer = 5;
 				turnSpeed = 0;
-				tq = transform.rotation;
-				transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180f, 0));
+				lookRotation = transform.rotation;
+				transform.rotation = Quaternion.Euler(new Vector3(0, lookRotation.eulerAngles.y + 180f, 0));
 			}
 			else if (WithAnimation == false && Type != BotType.Animal) {
-				wtmr = 10;
+				waitTimer = 10;
 				turnSpeed = 0;
-				tq = transform.rotation;
-				transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180f + Random.Range(-50, 50), 0));
+				lookRotation = transform.rotation;
+				transform.rotation = Quaternion.Euler(new Vector3(0, lookRotation.eulerAngles.y + 180f + Random.Range(-50, 50), 0));
 			}
 		}
 	}
@@ -546,17 +546,17 @@ public class BotController : MonoBehaviour {
 	private void OnTriggerExit(Collider col) {
 		if (col.tag != "Player" && HealthCurrent > 0) {
 			if (col.tag == "botBorder" && Type != BotType.Fish) {
-				uwtmr = Time.deltaTime;
+				borderTimer = Time.deltaTime;
 			}
 		}
 	}
 	
 	private void OnCollisionEnter(Collision col) {
-		if (WithAnimation == false && Type != BotType.Animal && wtmr == 0) {
-			wtmr = 3;
+		if (WithAnimation == false && Type != BotType.Animal && waitTimer == 0) {
+			waitTimer = 3;
 			turnSpeed = 0;
-			tq = transform.rotation;
-			transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180f + Random.Range(-50, 50), 0));
+			lookRotation = transform.rotation;
+			transform.rotation = Quaternion.Euler(new Vector3(0, lookRotation.eulerAngles.y + 180f + Random.Range(-50, 50), 0));
 		}
 	}
 

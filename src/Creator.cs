@@ -11,12 +11,12 @@ public class Creator : MonoBehaviour
 	public Material On;
 	public Material Of;
 	GameController gc;
-	float tk = 0;
+	float gridStep = 0;
 	float tkr = 0;
 
-	MeshFilter rend;
-	MeshRenderer RendMesh;
-	Slider slide;
+	MeshFilter meshFilter;
+	MeshRenderer meshRenderer;
+	Slider slider;
 
 	public Vector3 offsetPosition;
 	public Vector3 offsetRotation;
@@ -37,30 +37,30 @@ public class Creator : MonoBehaviour
 		gc.Slider.transform.localScale=new Vector3(0,0,0);
 		fbGridSize = gc.fbGridSize;
 
-		tk = fbGridSize*2;
+		gridStep = fbGridSize*2;
 		tkr = 45;
-		rend = GetComponent<MeshFilter>();
-		RendMesh=GetComponent<MeshRenderer>();
-		slide = GameController.Instance.Slider.GetComponent<Slider>();
+		meshFilter = GetComponent<MeshFilter>();
+		meshRenderer=GetComponent<MeshRenderer>();
+		slider = GameController.Instance.Slider.GetComponent<Slider>();
 		objtype = ItemType.Fists;
 	}
 	int tmpk;
     void UpdateObj(ItemType it, Transform tr, int k=2)
     {
-		tk = fbGridSize * k;
-		tr.eulerAngles=new Vector3(offsetRotation.x,slide.value*45+offsetRotation.y,offsetRotation.z);
-        tr.position=new Vector3(Mathf.Round(target.position.x / tk) * tk,Mathf.Round(target.position.y / tk) * tk, (Mathf.Round(target.position.z / tk) * tk));
+		gridStep = fbGridSize * k;
+		tr.eulerAngles=new Vector3(offsetRotation.x,slider.value*45+offsetRotation.y,offsetRotation.z);
+        tr.position=new Vector3(Mathf.Round(target.position.x / gridStep) * gridStep,Mathf.Round(target.position.y / gridStep) * gridStep, (Mathf.Round(target.position.z / gridStep) * gridStep));
 		if (buildMode != buildMode.OnlyFloorCraft)
 		{
-            RaycastHit hit1;
-            if (Physics.Raycast(tr.position, Vector3.down, out hit1))
+            RaycastHit hit;
+            if (Physics.Raycast(tr.position, Vector3.down, out hit))
             {
-				float incer = 0;
+				float floorOffset = 0;
 				if (it == ItemType.BFloor)
 				{
-					incer = 2;
+					floorOffset = 2;
 				}
-				tr.localPosition = new Vector3(tr.localPosition.x, hit1.point.y + RendMesh.bounds.extents.y-incer, tr.localPosition.z);
+				tr.localPosition = new Vector3(tr.localPosition.x, hit.point.y + meshRenderer.bounds.extents.y-floorOffset, tr.localPosition.z);
             }
 			tr.position += offsetPosition;
 		}
@@ -69,19 +69,19 @@ public class Creator : MonoBehaviour
     }
 	public void FindAllFloor()
 	{
-		CreatorMeshPlace[] cmp = (CreatorMeshPlace[])GameObject.FindObjectsOfType(typeof(CreatorMeshPlace));
-		for (int k=0;k<cmp.Length;k++)
+		CreatorMeshPlace[] places = (CreatorMeshPlace[])GameObject.FindObjectsOfType(typeof(CreatorMeshPlace));
+		for (int k=0;k<places.Length;k++)
 		{
-			for (int i=0;i<cmp[k].meshes.Length;i++)
+			for (int i=0;i<places[k].meshes.Length;i++)
 			{
-				if (cmp[k].meshes[i].name+" Instance"==rend.mesh.name){
-					cmp[k].GetComponent<MeshRenderer>().enabled=true;
-					cmp[k].GetComponent<BoxCollider>().enabled=true;
+				if (places[k].meshes[i].name+" Instance"==meshFilter.mesh.name){
+					places[k].GetComponent<MeshRenderer>().enabled=true;
+					places[k].GetComponent<BoxCollider>().enabled=true;
 					break;
 				}
 				else{
-				cmp[k].GetComponent<BoxCollider>().enabled=false;
-				cmp[k].GetComponent<MeshRenderer>().enabled=false;
+				places[k].GetComponent<BoxCollider>().enabled=false;
+				places[k].GetComponent<MeshRenderer>().enabled=false;
 				}
 			}
 		}
@@ -90,10 +90,10 @@ public class Creator : MonoBehaviour
 	{
 		if (buildNow == true) {
 			if (canbuild == true) {
-					RendMesh.material = On;
+					meshRenderer.material = On;
 					gc.btnCreator.transform.localScale = new Vector3 (1, 1, 1);
 			} else {
-					RendMesh.material = Of;
+					meshRenderer.material = Of;
 					gc.btnCreator.transform.localScale = new Vector3 (0, 0, 0);
 			}
 		} else {
@@ -105,7 +105,7 @@ public class Creator : MonoBehaviour
 	{
 		GetComponent<MeshRenderer> ().enabled = true;
 		buildMode = bMode;
-		rend.mesh = obj.GetComponent<ReferenceOnMeshFilter> ().Mesh.sharedMesh;
+		meshFilter.mesh = obj.GetComponent<ReferenceOnMeshFilter> ().Mesh.sharedMesh;
 		transform.localScale = obj.transform.localScale;
 		gameObject.AddComponent<BoxCollider> ().isTrigger = true;
 		transform.rotation = obj.transform.rotation;
@@ -204,7 +204,7 @@ public class Creator : MonoBehaviour
 		offsetRotation = new Vector3 (0, 0, 0);
 		offsetScale = new Vector3 (0, 0, 0);
 		objtype = ItemType.Fists;
-		rend.mesh = null;
+		meshFilter.mesh = null;
 		FindAllFloor ();
 		canbuild = false;
 		Destroy(gameObject.GetComponent<BoxCollider> ());
@@ -223,7 +223,7 @@ public class Creator : MonoBehaviour
 		Destroy (obj);
 
 		objtype = ItemType.Fists;
-		rend.mesh = null;
+		meshFilter.mesh = null;
 		FindAllFloor ();
 		canbuild = false;
 		Destroy(gameObject.GetComponent<BoxCollider> ());
@@ -250,7 +250,7 @@ public class Creator : MonoBehaviour
 		offsetPosition = new Vector3 (0, 0, 0);
 		offsetRotation = new Vector3 (0, 0, 0);
 		offsetScale = new Vector3 (0, 0, 0);
-		rend.mesh = null;
+		meshFilter.mesh = null;
 		FindAllFloor ();
 		canbuild = false;
 		Destroy(gameObject.GetComponent<BoxCollider> ());

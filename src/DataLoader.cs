@@ -7,20 +7,20 @@ public class DataLoader : MonoBehaviour
 	public CraftingRecipe[] recipes;
 	private String[] strLines;
 	private string[] strLine;
-	int k=0;
-	int t=0;
-	bool b=false;
+	int frame=0;
+	int waitFrames=0;
+	bool started=false;
 	void Update()
 	{
-		if (b==false){
-			t++;
-			if (t>10){
-				b=true;
+		if (started==false){
+			waitFrames++;
+			if (waitFrames>10){
+				started=true;
 			}
 		}
-		if (b){
-			k++;
-		if (k==10){
+		if (started){
+			frame++;
+		if (frame==10){
 			TextAsset mytxtData=Resources.Load("Data/CraftData") as TextAsset;
 			strLines = mytxtData.text.Split('\n');
 			recipes = new CraftingRecipe[strLines.Length];
@@ -29,20 +29,20 @@ public class DataLoader : MonoBehaviour
 				recipes[i] = new CraftingRecipe();
 			}
 		}
-		else if (k==50){
+		else if (frame==50){
 			for (int i = 0; i < strLines.Length; i++) {
 				strLine = strLines[i].Split('\t');
 				recipes[i].ingredients = new CraftingIngredient[(strLine.Length-1)/2];
 				for (int j = 0; j < recipes[i].ingredients.Length; j++) recipes[i].ingredients[j] = new CraftingIngredient();
 			}
 		}
-		else if (k==100){
+		else if (frame==100){
 			for (int i = 0; i < strLines.Length; i++) {
 				strLine = strLines[i].Split('\t');
 				recipes[i].result=(ItemType)Enum.Parse(typeof(ItemType), strLine[0]);
 			}
 		}
-		else if (k==200){
+		else if (frame==200){
 			for (int i = 0; i < strLines.Length; i++) {
 				strLine = strLines[i].Split('\t');
 				for (int j = 0; j < (strLine.Length-1)/2; j++) {

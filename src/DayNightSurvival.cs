@@ -29,7 +29,7 @@ public class DayNightSurvival : MonoBehaviour
 
     public int h;
     public int m;
-    int prevh;
+    int previousHour;
     Color sunColor;
     float rx;
 	float ry;
@@ -42,9 +42,9 @@ public class DayNightSurvival : MonoBehaviour
 		ry=transform.rotation.eulerAngles.y;
 	}
 
-	public void AddTime(float tm)
+	public void AddTime(float days)
 	{
-		stime+=tm*360;
+		stime+=days*360;
 		if (stime>360)
 		{
 			stime-=360;
@@ -58,10 +58,10 @@ public class DayNightSurvival : MonoBehaviour
 		stime+=Time.deltaTime*speed;
 		if (stime>360)
 			stime=0;
-        prevh = h;
+        previousHour = h;
         h=(int)(((int)(stime+offsetDayInGrad)%360)/15f);
 		m=(int)((((int)(stime+offsetDayInGrad)%360)/15f)*60f)-h*60;
-		if (prevh>h)
+		if (previousHour>h)
 		{
 			GameController.Instance.Day++;
 		}

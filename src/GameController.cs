@@ -446,15 +446,15 @@ public class GameController : MonoBehaviour
                     else {
                         for (int i = 0; i < lootItem.whatToLoot.Count; i++)
                         {
-                            int st = lootItem.startCount[i];
+                            int count = lootItem.startCount[i];
                             for (int j = lootItem.startCount[i] + 1; j < lootItem.whatToLoot[i].count; j++)
                             {
                                 if (Random.Range(0, 100) < lootItem.P[i])
                                 {
-                                    st++;
+                                    count++;
                                 }
                             }
-                            LootTheItem(lootItem.whatToLoot[i].type, st);
+                            LootTheItem(lootItem.whatToLoot[i].type, count);
                         }
                     }
 
@@ -505,15 +505,15 @@ public class GameController : MonoBehaviour
         BoxPack.Instance.MaxSize = item.MaxSize;
         BoxPack.Instance.CurrentSize = item.CurrenSize;
         InventoryBackpackBox.Instance.GatherAllitem();
-        ItemType[] t = new ItemType[item.whatToLoot.Count];
-        int[] t2 = new int[item.whatToLoot.Count];
+        ItemType[] types = new ItemType[item.whatToLoot.Count];
+        int[] counts = new int[item.whatToLoot.Count];
         for (int i = 0; i < item.whatToLoot.Count; i++)
         {
             print(item.whatToLoot[i].type);
-            t[i] = item.whatToLoot[i].type;
-            t2[i] = item.whatToLoot[i].count;
+            types[i] = item.whatToLoot[i].type;
+            counts[i] = item.whatToLoot[i].count;
         }
-        Loot2backpack(t, t2);
+        Loot2backpack(types, counts);
     }
     public void Loot2backpack(ItemType[] type, int[] count) {
         BoxPack.Instance.gridLayoutGroup.enabled = true;
@@ -521,17 +521,17 @@ public class GameController : MonoBehaviour
     }
 
     public void poot2backpack() {
-        List<ItemType> ty = new List<ItemType>();
-        List<int> ti = new List<int>();
+        List<ItemType> types = new List<ItemType>();
+        List<int> counts = new List<int>();
         foreach (ItemType it in System.Enum.GetValues(typeof(ItemType)))
         {
             if (BoxPack.Instance.itemsDictionary.ContainsKey(it))
             {
-                ty.Add(it);
-                ti.Add(BoxPack.Instance.itemsDictionary[it].count);
+                types.Add(it);
+                counts.Add(BoxPack.Instance.itemsDictionary[it].count);
             }
         }
-        poot2backpack(ty, ti);
+        poot2backpack(types, counts);
 
         foreach (ItemType item in ItemsSetup.Instance.itemsDictionary.Keys) {
             BoxPack.Instance.RemoveItem(item, true);
@@ -573,14 +573,14 @@ public class GameController : MonoBehaviour
         }
         else if (playerData.InventorySize < playerData.InventoryMaxSize)
         {
-            GameController.Instance.playerData.InventorySize++;
-            GameController.Instance.canloot = true;
+            playerData.InventorySize++;
+            canloot = true;
             count = 1;
         }
         else
         {
             lootJournal.AddText("Can`t loot", true);
-            GameController.Instance.canloot = false;
+            canloot = false;
             count = 0;
         }
         if (canloot)
@@ -591,8 +591,8 @@ public class GameController : MonoBehaviour
             RecipeDetails.Instance.UpdateCount();
             RecipesWindow.Instance.UpdateAvailability();
 
-            Instance.lootJournal.ImageRes.enabled = true;
-            Instance.lootJournal.ImageRes.gameObject.transform.parent.GetComponent<Image>().enabled = true;
+            lootJournal.ImageRes.enabled = true;
+            lootJournal.ImageRes.gameObject.transform.parent.GetComponent<Image>().enabled = true;
             lootJournal.ImageRes.sprite = ItemsSetup.Instance.itemsDictionary[type].inventoryItemSprite;
             lootJournal.AddText(string.Format(lootPhraseFormat, ItemsSetup.Instance.itemsDictionary[type].itemName), true);
         }
@@ -607,10 +607,10 @@ public class GameController : MonoBehaviour
     public bool ConsumeItem(ItemType type) {
         if (InventoryBackpack.Instance.itemsDictionary.ContainsKey(type) && InventoryBackpack.Instance.itemsDictionary[type].count > 0)
         {
-            int t = InventoryBackpack.Instance.itemsDictionary[type].count;
-            t--;
+            int left = InventoryBackpack.Instance.itemsDictionary[type].count;
+            left--;
             InventoryBackpack.Instance.RemoveItem(type);
-            InventoryHotPanel.Instance.UpdateItemCount(type, t);
+            InventoryHotPanel.Instance.UpdateItemCount(type, left);
             RecipeDetails.Instance.UpdateCount();
             RecipesWindow.Instance.UpdateAvailability();
             return true;
@@ -828,11 +828,11 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetString("tutor", "true");
         PlayerPrefs.SetInt("t", 1);
 
-        cccrtb = true;
+        replayStarted = true;
     }
 
-    float cccrt;
-    bool cccrtb;
+    float replayTimer;
+    bool replayStarted;
 
     private void ClearItem(ItemType it) {
         PlayerPrefs.DeleteKey("item" + ((int)it).ToString());
@@ -951,9 +951,9 @@ public class GameController : MonoBehaviour
 
     void Update() {
         CheckBulletsAsMoney();
-        if(cccrtb) {
-            cccrt += Time.unscaledDeltaTime;
-            if (cccrt > 0.7f) { Application.LoadLevel("game"); Time.timeScale = 1; cccrtb = false; }
+        if(replayStarted) {
+            replayTimer += Time.unscaledDeltaTime;
+            if (replayTimer > 0.7f) { Application.LoadLevel("game"); Time.timeScale = 1; replayStarted = false; }
         }
     }
 

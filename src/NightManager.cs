@@ -14,13 +14,13 @@ public class NightManager : MonoBehaviour {
 
 	public GameObject NightObjectGroup;
 
-	bool changer=false;
+	bool isNight=false;
 	void Start()
 	{
         daytime = GameObject.FindObjectOfType<DayNightSurvival>();
 	}
 	/// <summary>
-	/// Day is when h is above 4 and below 22. changer records night, so each switch runs once
+	/// Day is when h is above 4 and below 22. isNight records night, so each switch runs once
 	/// instead of every frame.
 	/// </summary>
 	void Update()
@@ -28,12 +28,12 @@ public class NightManager : MonoBehaviour {
         
         if (daytime.h > 4 && daytime.h < 22)
         {
-            if (changer)
+            if (isNight)
                 SetDay();
         }
         else
         {
-            if(!changer)
+            if(!isNight)
                 SetNight();
         }
 	}
@@ -45,7 +45,7 @@ public class NightManager : MonoBehaviour {
     {
         NightObjectGroup.SetActive(true);
         RenderSettings.fogColor = fogcolornight;
-        changer = true;
+        isNight = true;
         sndAmbient.clip = nightSound;
         sndAmbient.Play();
     }
@@ -54,7 +54,7 @@ public class NightManager : MonoBehaviour {
         
         RenderSettings.fogColor = fogcolorday;
         NightObjectGroup.SetActive(false);
-        changer = false;
+        isNight = false;
         sndAmbient.clip = daySound;
         sndAmbient.Play();
     }

@@ -15,7 +15,7 @@ public class PlayerController : MonoBehaviour
     //Cached for fast access
     private WeaponController wc;
     public PlayerData playerData;
-    private bool Water = false;
+    private bool inWater = false;
 
 
   public  float weight;
@@ -145,14 +145,14 @@ public class PlayerController : MonoBehaviour
     {
         if (Coll.gameObject.layer == LayerMask.NameToLayer("Water"))
         {
-            Water = true;
+            inWater = true;
         }
     }
     public void OnTriggerExit(Collider Coll)
     {
         if (Coll.gameObject.layer == LayerMask.NameToLayer("Water"))
         {
-            Water = false;
+            inWater = false;
         }
     }
 }

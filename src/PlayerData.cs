@@ -8,7 +8,7 @@ public class PlayerData : MonoBehaviour {
 
     public float lastHealth;
     public bool isAttack;
-    private float adstime = 0;
+    private float adTimer = 0;
     private float lastAttack = 0;
     private float attacktimer = 10;
     public UnderwaterCamera underwaterCamera;
@@ -198,11 +198,11 @@ public class PlayerData : MonoBehaviour {
 
     public void UpdateStats()
     {
-        adstime += Time.deltaTime;
+        adTimer += Time.deltaTime;
         lastAttack += Time.deltaTime;
-        if(adstime>=180 && lastAttack>10 && !isAttack)
+        if(adTimer>=180 && lastAttack>10 && !isAttack)
         { 
-            adstime=0;
+            adTimer=0;
             GBNHZshow.Instance.ShowNow();
         }
         if (isAttack)
@@ -382,13 +382,13 @@ public class PlayerData : MonoBehaviour {
 
     public void UpdateWeaponBullet()
     {
-        int a;    
-        int b;
+        int inMag;    
+        int reserve;
 
-            a= wc.weapons[numberofweapon].bulletsInMag;     
-            b= wc.weapons[numberofweapon].bulletsMag * wc.weapons[numberofweapon].bulletsMagSize;
+            inMag= wc.weapons[numberofweapon].bulletsInMag;     
+            reserve= wc.weapons[numberofweapon].bulletsMag * wc.weapons[numberofweapon].bulletsMagSize;
         
-        WeaponStats.text = a + " / " + b;
+        WeaponStats.text = inMag + " / " + reserve;
     }
 
     public void ChangeFulness(float amount)
@@ -463,14 +463,14 @@ public class PlayerData : MonoBehaviour {
         WarmResistance += warmCoaf; //Бонус к подверженности холоду
         InventoryMaxSize += AddSlot;
     }
-    public void ChangeMaxStats(float health, float energy, float warm, float warmCoaf, float _resistance, int AddSlot)
+    public void ChangeMaxStats(float health, float energy, float warm, float warmCoaf, float resistance, int AddSlot)
     {
         healthMax += health;
         energyMax += energy;
         warmmax += warm;
         WarmResistance += warmCoaf;
         InventoryMaxSize += AddSlot;
-        resistanceRaw += _resistance;
+        resistanceRaw += resistance;
         resistanceCurrent = Mathf.Clamp(resistanceRaw, 0, resistanceMax);
         barHealth.SetMax((int)healthMax);
         barEnergy.SetMax((int)energyMax);

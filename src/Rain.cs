@@ -7,7 +7,7 @@ public class Rain : MonoBehaviour {
     public ParticleSystem prain2;
     public AudioSource aus;
     public UnderwaterCamera underwater;
-    float t = 0;
+    float elapsed = 0;
     public bool on = true;
     public float timer = 0.25f;
 
@@ -19,7 +19,7 @@ public class Rain : MonoBehaviour {
 
     void Update()
     {
-        t += Time.deltaTime;
+        elapsed += Time.deltaTime;
         if (on)
         {
             if (underwater.isUnder)
@@ -41,9 +41,9 @@ public class Rain : MonoBehaviour {
             }
 			prain.transform.position = new Vector3(trCamera.position.x, 195, trCamera.position.z);
             aus.volume = 1;
-            if (t >= timer)
+            if (elapsed >= timer)
             {
-                t = 0;
+                elapsed = 0;
                 timer = Random.Range(30, 180);
                 prain.enableEmission = false;
                 prain2.enableEmission = false;
@@ -53,9 +53,9 @@ public class Rain : MonoBehaviour {
         }
         else
         {
-            if (t >= timer)
+            if (elapsed >= timer)
             {
-                t = 0;
+                elapsed = 0;
                 timer = Random.Range(30, 60);
                 on = true;
                 prain.enableEmission = true;

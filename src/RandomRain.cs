@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class RandomRain : MonoBehaviour {
 
-    private float t = 0;
+    private float elapsed = 0;
     Rain rain;
     public float timer = 60;
 
@@ -13,10 +13,10 @@ public class RandomRain : MonoBehaviour {
 
     void Update()
     {
-        t += Time.deltaTime;
-        if (t > timer)
+        elapsed += Time.deltaTime;
+        if (elapsed > timer)
         {
-            t = 0;
+            elapsed = 0;
             rain.on = !rain.on;
             if(rain.on)
             {

@@ -56,23 +56,23 @@ public class RecipeDetails : MonoBehaviour
             }
         }
 
-        int o = 0;
+        int tool = 0;
         for (int i = rcp.ingredients.Length; i < ingredients.Length; i++)
         {
-            if (o < rcp.needItems.Length)
+            if (tool < rcp.needItems.Length)
             {
                 ingredients[i].gameObject.SetActive(true);
-                ingredients[i].Set(rcp.needItems[o]);
+                ingredients[i].Set(rcp.needItems[tool]);
             }
             else
             {
                 ingredients[i].gameObject.SetActive(false);
             }
-            if(o > 0)
+            if(tool > 0)
             {
                 ingredients[i].gameObject.SetActive(false);
             }
-            o++;
+            tool++;
         }
         UpdateCount();
         if (!CheckCanCraft())
@@ -94,17 +94,17 @@ public class RecipeDetails : MonoBehaviour
         {
             ingredients[i].UpdateCount();
         }
-        int o = recipe.ingredients.Length;
+        int firstTool = recipe.ingredients.Length;
         for (int i = 0; i < recipe.needItems.Length; i++)
         {
-            ingredients[i + o].UpdateContains();
-            if (ingredients[i + o].isEnough)
+            ingredients[i + firstTool].UpdateContains();
+            if (ingredients[i + firstTool].isEnough)
             {
                 for (int x = 0; x < recipe.needItems.Length; x++)
                 {
-                    ingredients[x+o].gameObject.SetActive(false);
+                    ingredients[x+firstTool].gameObject.SetActive(false);
                 }
-                ingredients[i + o].gameObject.SetActive(true);
+                ingredients[i + firstTool].gameObject.SetActive(true);
                 break;
             }
         }
@@ -126,14 +126,14 @@ public class RecipeDetails : MonoBehaviour
                     if (InventoryBackpack.Instance.itemsDictionary.ContainsKey(recipe.needItems[i]))
                     {
                         int itnum = GameController.Instance.weaponController.GetNumber(recipe.needItems[i]);
-                        Weapon it = GameController.Instance.weaponController.weapons[itnum];
-                        it.Durability -= 5;
-                        if (it.Durability <= 0)
+                        Weapon tool = GameController.Instance.weaponController.weapons[itnum];
+                        tool.Durability -= 5;
+                        if (tool.Durability <= 0)
                         {
-                            it.Durability = it.DurabilityMax;
-                            GameController.Instance.ConsumeItem(it.itemType);
-                            if (GameController.Instance.weaponController.currentWeaponType == it.itemType
-                                && !InventoryBackpack.Instance.itemsDictionary.ContainsKey(it.itemType))
+                            tool.Durability = tool.DurabilityMax;
+                            GameController.Instance.ConsumeItem(tool.itemType);
+                            if (GameController.Instance.weaponController.currentWeaponType == tool.itemType
+                                && !InventoryBackpack.Instance.itemsDictionary.ContainsKey(tool.itemType))
                             {
                                 GameController.Instance.Equip(ItemType.Fists);
                             }

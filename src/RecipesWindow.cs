@@ -35,11 +35,11 @@ public class RecipesWindow : MonoBehaviour
 
     public void DeleteChildrens(Transform tr)
     {
-        RecipeItem[] ary=tr.GetComponentsInChildren<RecipeItem>();
+        RecipeItem[] items=tr.GetComponentsInChildren<RecipeItem>();
 
-        for (int i = 0; i < ary.Length;i++ )
+        for (int i = 0; i < items.Length;i++ )
         {
-            Destroy(ary[i].gameObject);
+            Destroy(items[i].gameObject);
         }
     }
     public void OnEnable()

@@ -74,17 +74,17 @@ public class Weapon : MonoBehaviour
 
     public float attackDistance = 100f;
     public float OFFSET;
-    private float _ft_max = 0.1f;
+    private float fireBallTime = 0.1f;
 
     public bool recharging= false;
 
     public bool isMiniGun = false;
     public Transform MiniGun_gun;
     public float MiniGun_speed;
-    float _minigunA=0;
+    float miniGunSpin=0;
     public bool fireBall;
     public GameObject fireP;
-    float _ft_s;
+    float fireBallTimer;
 
     public Animator animator;
     public AnimationType animationType;
@@ -152,7 +152,7 @@ public class Weapon : MonoBehaviour
             bool rechargeCheck = false;
             if (fireBall)
             {
-                _ft_s = _ft_max;
+                fireBallTimer = fireBallTime;
                 fireP.SetActive(true);
             }
 
@@ -406,15 +406,15 @@ public class Weapon : MonoBehaviour
             {
                 // Spin decays about 1.5% per frame and is capped at MiniGun_speed. Each shot adds
                 // 1.75 degrees per frame.
-                _minigunA *= 0.985f;
-                if (_minigunA > MiniGun_speed)
-                    _minigunA = MiniGun_speed;
-                MiniGun_gun.Rotate(0f, _minigunA, 0f);
+                miniGunSpin *= 0.985f;
+                if (miniGunSpin > MiniGun_speed)
+                    miniGunSpin = MiniGun_speed;
+                MiniGun_gun.Rotate(0f, miniGunSpin, 0f);
             }
-            if (fireBall && _ft_s > 0f)
+            if (fireBall && fireBallTimer > 0f)
             {
-                _ft_s -= Time.deltaTime;
-                if (_ft_s <= 0f)
+                fireBallTimer -= Time.deltaTime;
+                if (fireBallTimer <= 0f)
                     fireP.SetActive(false);
             }
             if (weaponType == WeaponType.Melee)
@@ -521,7 +521,7 @@ public class Weapon : MonoBehaviour
         if (weaponType == WeaponType.Gun)
         {
             if(isMiniGun)
-                _minigunA += 1.75f;
+                miniGunSpin += 1.75f;
 
             Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f));
             // Each axis gets a random spread in [-OFFSET, OFFSET]; only x and y bend the ray.

@@ -90,9 +90,9 @@ public class WeaponController : MonoBehaviour
     /// <summary>
     /// Drops roll after LookAt, so the arm only pitches and yaws.
     /// </summary>
-    public void ArtTo(Vector3 _v)
+    public void ArtTo(Vector3 target)
     {
-        arm.LookAt(_v);
+        arm.LookAt(target);
         float x = arm.rotation.eulerAngles.x;
         float y = arm.rotation.eulerAngles.y;
         arm.rotation = Quaternion.Euler(new Vector3(x, y, 0f));

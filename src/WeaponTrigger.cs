@@ -17,29 +17,29 @@ public class WeaponTrigger : MonoBehaviour {
             WeaponsStrenght.Instance.Breaking( 1);
 
 			weaponController.meleeTrigger.enabled = false;
-            BotController bc = other.GetComponent<BotController>();
-            if (bc != null)
+            BotController bot = other.GetComponent<BotController>();
+            if (bot != null)
             {
                 // Damage is random between half and full weapon damage.
                 float dmg = Random.Range(weaponController.weapons[weaponController.currentWeaponId].damage / 2, weaponController.weapons[weaponController.currentWeaponId].damage);
-                bc.GetHit(dmg);
+                bot.GetHit(dmg);
             }
 			weaponController.meleeTrigger.enabled = false;
 			weaponController.weapons[weaponController.currentWeaponId].swingDone = true;
 		}
 		else if(other.tag=="Tree")
 		{
-			TreeController tc = other.GetComponentInParent<TreeController>();
+			TreeController tree = other.GetComponentInParent<TreeController>();
             WeaponsStrenght.Instance.Breaking( 1);
             // Trees flagged isWater still cost durability but take no damage.
-            if (!tc.isWater) {
+            if (!tree.isWater) {
 				// Tree damage weights the wood and stone coefficients by the tree's armor classes.
 				// For example, baseDamage 10, ResourcesCoafW 1, ResourcesCoafS 0.5, ArmorClassW 1
 				// and ArmorClassS 0 give 10.
-				float w = weaponController.weapons[weaponController.currentWeaponId].baseDamage * weaponController.weapons[weaponController.currentWeaponId].ResourcesCoafW;
-				float s = weaponController.weapons[weaponController.currentWeaponId].baseDamage * weaponController.weapons[weaponController.currentWeaponId].ResourcesCoafS;
-				float t = tc.ArmorClassW * w + tc.ArmorClassS * s;
-				tc.ChangeHealth(-t);
+				float woodDamage = weaponController.weapons[weaponController.currentWeaponId].baseDamage * weaponController.weapons[weaponController.currentWeaponId].ResourcesCoafW;
+				float stoneDamage = weaponController.weapons[weaponController.currentWeaponId].baseDamage * weaponController.weapons[weaponController.currentWeaponId].ResourcesCoafS;
+				float damage = tree.ArmorClassW * woodDamage + tree.ArmorClassS * stoneDamage;
+				tree.ChangeHealth(-damage);
 			}
 			weaponController.meleeTrigger.enabled = false;
 			weaponController.weapons[weaponController.currentWeaponId].swingDone = true;

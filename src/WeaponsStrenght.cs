@@ -21,9 +21,9 @@ public class WeaponsStrenght : MonoBehaviour {
     public float strenghtMax = 10;
     public WeaponController WC;
     public ScreenItem screenItem;
-    bool flag =false;
-    float t;
-    ItemType itcurrent;
+    bool isBreaking =false;
+    float breakTimer;
+    ItemType brokenType;
     public void Start()
     {
         if (WC == null)
@@ -32,19 +32,19 @@ public class WeaponsStrenght : MonoBehaviour {
     }
 
     /// <summary>
-    /// Fists never wear. At zero durability, flag stops further wear and starts a one-second delay
+    /// Fists never wear. At zero durability, isBreaking stops further wear and starts a one-second delay
     /// before the break.
     /// </summary>
     public void Breaking(int damage)
     {
-        if (!flag && GameController.Instance.weaponController.currentWeaponType != ItemType.Fists)
+        if (!isBreaking && GameController.Instance.weaponController.currentWeaponType != ItemType.Fists)
         {
             GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].Durability -= damage;
             if (GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].Durability <= 0 )
             {
-                flag = true;
-                t = 1f;
-                itcurrent = GameController.Instance.weaponController.currentWeaponType;
+                isBreaking = true;
+                breakTimer = 1f;
+                brokenType = GameController.Instance.weaponController.currentWeaponType;
             }
         }
     }
@@ -74,17 +74,17 @@ public class WeaponsStrenght : MonoBehaviour {
         GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.GetNumber(it)].Durability = GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.GetNumber(it)].DurabilityMax;
         GameController.Instance.Equip(ItemType.Fists);
         GameController.Instance.ConsumeItem(it);
-        flag = false;
+        isBreaking = false;
     }
     public void Update()
     {
         UpdateScreenImage();
-        if (flag)
+        if (isBreaking)
         {
-            // t counts down in seconds; the break happens on the first frame t drops below zero.
-            t -= Time.deltaTime;
-            if(t<0f)
-            BreakWeapon(itcurrent);
+            // breakTimer counts down in seconds; the break happens on the first frame it drops below zero.
+            breakTimer -= Time.deltaTime;
+            if(breakTimer<0f)
+            BreakWeapon(brokenType);
         }
     }
 }
